@@ -271,6 +271,9 @@ public class CarDisplay : MonoBehaviour {
 		}
 		
 		if(inString == "playCar"){
+			// The menu is skipped once and the shown car is played.
+			GameManager.cachedVehicleID = currentCarID;
+			PlayerPrefs.SetInt("from_garage", 1);
 			Application.LoadLevel(0);
 		}
 	}

@@ -287,6 +287,7 @@ public class GameManager : MonoBehaviour
 	
 	public void Log (string output)
 	{
+		Debug.Log(output);
 	}
 
 	/// <summary>
@@ -346,6 +347,14 @@ public class GameManager : MonoBehaviour
 	public void spawnVehicle (int id)
 	{
 		Instantiate(Instance.availableVehicles[id]);
+	}
+	
+	/// <summary>
+	/// Sent by the log overlay's CARSTUFF button.
+	/// </summary>
+	public void openDebug ()
+	{
+		loadScene("scene_Debug");
 	}
 	
 	public void exitVehicleSelect ()

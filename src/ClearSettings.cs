@@ -1,0 +1,17 @@
+// Clears every saved setting once when asked.
+using UnityEngine;
+
+public class ClearSettings : MonoBehaviour
+{
+	public static bool forceClear;
+
+	void Update()
+	{
+		if (!forceClear)
+			return;
+		forceClear = false;
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.Save();
+		Debug.Log("Settings cleared");
+	}
+}

@@ -1,0 +1,12 @@
+// Tracker object that bonus handlers report to.
+using UnityEngine;
+
+public class c_tracker : MonoBehaviour
+{
+	public static c_tracker Instance;
+
+	void Awake()
+	{
+		Instance = this;
+	}
+}
