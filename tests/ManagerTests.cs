@@ -1,0 +1,382 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// Plays the engine's part for these tests, on top of Scene.
+static class Play
+{
+	// The menu scene with no advert or back screen left open by an earlier test.
+	public static GameManager Start()
+	{
+		GameManager gm = Scene.Start();
+		StateManager.advertClosed();
+		StateManager.backScreenClosed();
+		AdControllerTop.display_afterload = false;
+		return gm;
+	}
+
+	// In game (set by a part outside these files), the countdown at its start.
+	public static GameManager InGame()
+	{
+		GameManager gm = Start();
+		GameManager.lastInterstitialDisplayTime = 40;
+		gm.playerInGame = true;
+		return gm;
+	}
+
+	// A scene object: made inactive, given its component, filled in, then woken.
+	public static T Add<T>(string name, Action<T> fill = null) where T : MonoBehaviour
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		T c = go.AddComponent<T>();
+		if (fill != null)
+			fill(c);
+		go.SetActive(true);
+		return c;
+	}
+
+	// The screens under the root UI.
+	public static string Screens()
+	{
+		Transform root = GameManager.Instance.UIContain.transform;
+		return string.Join(", ", Enumerable.Range(0, root.childCount).Select(i => root.GetChild(i).name));
+	}
+
+	public static int Mark { get { return Scene.Log.Length; } }
+	public static string Since(int mark) { return Scene.Log.Substring(mark); }
+	public static int Count(string text, int mark) { return Regex.Matches(Since(mark), Regex.Escape(text)).Count; }
+
+	public static void Key(KeyCode key)
+	{
+		EngineHost.PressKey(key);
+		EngineHost.RunFrame();
+	}
+}
+
+public class ManagerTests
+{
+	static string Disk { get { return File.ReadAllText("PlayerPrefs.txt"); } }
+
+	// Job 2: saved data.
+	[Fact]
+	public void SavedDataReachesDiskOnlyOnSave()
+	{
+		GameManager gm = Play.Start();
+		gm.setIntData("laps", 3);
+		gm.setStringData("nick", "ann");
+		Assert.Equal(3, gm.getIntData("laps"));
+		Assert.Equal("ann", gm.getStringData("nick"));
+		Assert.Equal(0, gm.getIntData("none"));
+		Assert.Equal("", gm.getStringData("none"));
+		Assert.DoesNotContain("laps", Disk);
+		gm.saveData();
+		Assert.Contains("i\tlaps\t3", Disk);
+		GameManager.cachedVehicleID = 1;
+		Assert.Contains("i\tcached_vehicle_id\t1", Disk);
+	}
+
+	// Job 3: loadScene sent to the Manager: loading, then the cached car and the controls.
+	[Fact]
+	public void LoadingTheCitySpawnsTheCachedCar()
+	{
+		GameManager gm = Play.Start();
+		GameManager.cachedVehicleID = 1;
+		gm.gameObject.SendMessage("loadScene", "scene_TheCity");
+		Assert.Equal("Loading_Prefab(Clone)", Play.Screens());
+		EngineHost.Wait(0.1f);
+		Assert.Equal("scene_TheCity", Application.loadedLevelName);
+		Assert.Equal("Vehicle1(Clone)", GameManager.lastCar.name);
+		Assert.True(GameManager.lastCar.activeInHierarchy);
+		Assert.Null(GameManager.lastCar.GetComponent<CarDestroy>());
+		Assert.Equal("Controls_Prefab(Clone)", Play.Screens());
+		Assert.True(gm.isControlSelectVisible);
+	}
+
+	// Garage: scene_Main with its own screen; gone controls not visible; Crazy with vehicle select; "" loads nothing.
+	[Fact]
+	public void SceneNamesPickTheirScreens()
+	{
+		GameManager gm = Play.Start();
+		gm.loadScene("scene_TheCity");
+		EngineHost.Wait(0.1f);
+		gm.loadScene("scene_Garage");
+		Assert.Equal("Loading_Prefab(Clone)", Play.Screens());
+		Assert.False(gm.isControlSelectVisible);
+		EngineHost.Wait(0.1f);
+		Assert.Equal("scene_Main", Application.loadedLevelName);
+		Assert.Equal("CarSelect_Prefab(Clone)", Play.Screens());
+		gm.useVehicleSelect = true;
+		Screen_Manager.Instance.Screen_MainGame(true);
+		EngineHost.Wait(0.1f);
+		bool stunt = Screen_Manager.currentlyStunt;
+		Screen_Manager.currentlyStunt = false;	// a static other jobs read
+		Assert.True(stunt);
+		Assert.Equal("scene_TheCrazy", Application.loadedLevelName);
+		Assert.Equal("VehicleSel_Prefab(Clone)", Play.Screens());
+		int mark = Play.Mark;
+		gm.loadScene("");
+		EngineHost.Wait(0.1f);
+		Assert.Contains("Attempted to load invalid scene! ()", Play.Since(mark));
+		Assert.DoesNotContain("Loaded level", Play.Since(mark));
+		Assert.Equal("", Play.Screens());
+	}
+
+	// Job 4: the periodic interstitial after 40 s in game, then 120.
+	[Fact]
+	public void InterstitialShowsAfterFortySecondsInGame()
+	{
+		Play.InGame();
+		EngineHost.Wait(39.9f);
+		Assert.DoesNotContain("Interstitial shown", Scene.Log);
+		EngineHost.Wait(0.2f);
+		Assert.False(StateManager.advertAvailable);
+		Assert.Equal(120, GameManager.lastInterstitialDisplayTime);
+		EngineHost.Wait(2.4f);
+		Assert.Contains("Interstitial shown", Scene.Log);
+		Assert.True(StateManager.advertAvailable);
+	}
+
+	// Not ready: one load-and-show per expiry; a purchase stops the countdown; carChanged floor 10.
+	[Fact]
+	public void InterstitialExpiryRules()
+	{
+		GameManager gm = Play.InGame();
+		for (int i = 0; i < 2; i++)
+		{
+			AdControllerTop.showInterstitial(false);	// the loaded ad used up
+			GameManager.lastInterstitialDisplayTime = 0.001f;
+			int mark = Play.Mark;
+			EngineHost.Wait(2 / 60f);
+			Assert.Equal(1, Play.Count("Interstitial shown", mark));
+			EngineHost.Wait(2.5f);
+			Assert.Equal(2, Play.Count("Interstitial shown", mark));
+			Assert.InRange(GameManager.lastInterstitialDisplayTime, 119, 120);
+		}
+		IAB_Manager.recordPurchase("bought_car_1");
+		try
+		{
+			GameManager.lastInterstitialDisplayTime = 0.001f;
+			int mark = Play.Mark;
+			EngineHost.Wait(3);
+			Assert.Equal(0, Play.Count("Interstitial shown", mark));
+			Assert.False(gm.showPeriodicInterstitials);
+		}
+		finally
+		{
+			GoogleIAB.Instance().Consume("bought_car_1");
+		}
+		GameManager.lastInterstitialDisplayTime = 7;
+		gm.carChanged();
+		Assert.Equal(10, GameManager.lastInterstitialDisplayTime);
+		GameManager.lastInterstitialDisplayTime = 50;
+		gm.carChanged();
+		Assert.Equal(50, GameManager.lastInterstitialDisplayTime);
+	}
+
+	// The countdown runs only in game with no back screen open; later ones come every 120 s.
+	[Fact]
+	public void InterstitialCountdownPausesAndRepeats()
+	{
+		GameManager gm = Play.InGame();
+		gm.playerInGame = false;
+		EngineHost.Wait(1);
+		Assert.Equal(40, GameManager.lastInterstitialDisplayTime);
+		gm.playerInGame = true;
+		Play.Key(KeyCode.Escape);
+		float left = GameManager.lastInterstitialDisplayTime;
+		EngineHost.Wait(1);
+		Assert.Equal(left, GameManager.lastInterstitialDisplayTime);
+		Play.Key(KeyCode.Escape);
+		GameManager.lastInterstitialDisplayTime = 0.001f;
+		EngineHost.Wait(3);
+		int mark = Play.Mark;
+		EngineHost.Wait(118.5f);
+		Assert.Equal(0, Play.Count("Interstitial shown", mark));
+		EngineHost.Wait(4);
+		Assert.Equal(1, Play.Count("Interstitial shown", mark));
+	}
+
+	// Job 5: the choice is kept in memory, then the controls with the banner.
+	[Fact]
+	public void VehicleChoiceLeadsToControls()
+	{
+		GameManager gm = Play.Start();
+		gm.gameObject.SendMessage("selectVehicle", 2);
+		gm.gameObject.SendMessage("selectColour", "blue");
+		int mark = Play.Mark;
+		gm.exitVehicleSelect();
+		Assert.Equal(2, gm.selectedVehicle);
+		Assert.Equal("blue", gm.selectedColour);
+		Assert.Equal(2, gm.getIntData("selectedVehicle"));
+		Assert.DoesNotContain("selectedVehicle", Disk);
+		Assert.Contains("Analytics event: Selected Vehicle | Vehicle ID: 2", Play.Since(mark));
+		Assert.Contains("Banner shown", Play.Since(mark));
+		Assert.Equal("Controls_Prefab(Clone)", Play.Screens());
+	}
+
+	// Narrow screens log the overlap instead of the banner; ids past the list are refused.
+	[Fact]
+	public void BannerNeedsSixHundredTwentyPixels()
+	{
+		GameManager gm = Play.Start();
+		gm.selectVehicle(3);
+		Assert.Equal(1, gm.selectedVehicle);
+		try
+		{
+			Screen.width = 540;
+			int mark = Play.Mark;
+			gm.exitVehicleSelect();
+			Assert.Contains("Device width was 540 meaning 80 pixels", Play.Since(mark));
+			Assert.DoesNotContain("Banner shown", Play.Since(mark));
+			Screen.width = 620;
+			mark = Play.Mark;
+			gm.exitVehicleSelect();
+			Assert.Contains("Banner shown", Play.Since(mark));
+			Assert.DoesNotContain("Banner overlap", Play.Since(mark));
+		}
+		finally
+		{
+			Screen.width = 1280;
+		}
+	}
+
+	// Job 6: score adds up; no health left opens the level end.
+	[Fact]
+	public void NoHealthLeftEndsTheLevel()
+	{
+		GameManager gm = Play.Start();
+		gm.increaseScore(5);
+		gm.increaseScore(7);
+		Assert.Equal(12, gm.score);
+		gm.healthEnabled = true;
+		gm.updateHealth(0);
+		EngineHost.Wait(2.5f);
+		Assert.Equal("scene_LevelEnd", Application.loadedLevelName);
+		Assert.Equal("LevelEnd_Prefab(Clone)", Play.Screens());
+	}
+
+	// Health off is ignored; the level end and a retry wait adWaitTime for the advert.
+	[Fact]
+	public void LevelEndAndRetryWaitForTheAdvert()
+	{
+		GameManager gm = Play.Start();
+		gm.updateHealth(0);
+		EngineHost.Wait(0.1f);
+		Assert.Equal("MainMenu_Prefab(Clone)", Play.Screens());
+		gm.adWaitTime = 1;
+		Screen_Manager.Instance.Screen_LevelEnd();
+		EngineHost.Wait(0.9f);
+		Assert.Equal("Loading_Prefab(Clone)", Play.Screens());
+		EngineHost.Wait(0.3f);
+		Assert.Equal("LevelEnd_Prefab(Clone)", Play.Screens());
+		gm.StartCoroutine(gm.loadingCompleteDialogs("RetryLevel"));
+		EngineHost.Wait(0.9f);
+		Assert.Equal("scene_LevelEnd", Application.loadedLevelName);
+		EngineHost.Wait(0.3f);
+		Assert.Equal("scene_TheCity", Application.loadedLevelName);
+		Assert.Equal("Controls_Prefab(Clone)", Play.Screens());
+		gm.showLevelEndInterstitial = false;	// no advert: no wait
+		Screen_Manager.Instance.Screen_LevelEnd();
+		EngineHost.Wait(0.1f);
+		Assert.Equal("LevelEnd_Prefab(Clone)", Play.Screens());
+	}
+
+	// Job 7: 320 dpi, 1280 wide is class 1.
+	[Fact]
+	public void ScreenSizeClassScalesWithDensity()
+	{
+		Play.Start();
+		try
+		{
+			JarLoader.density = 320;
+			Assert.Equal(1, GameManager.getScreenSize());
+		}
+		finally
+		{
+			JarLoader.density = 0;
+		}
+	}
+
+	// 738 dpi-scaled pixels make class 2; an unknown density counts as 160.
+	[Fact]
+	public void ScreenSizeBounds()
+	{
+		Play.Start();
+		try
+		{
+			JarLoader.density = 320;
+			Screen.width = 1476;
+			Assert.Equal(2, GameManager.getScreenSize());
+			JarLoader.density = 0;
+			Screen.width = 737;
+			Assert.Equal(1, GameManager.getScreenSize());
+			Screen.width = 738;
+			Assert.Equal(2, GameManager.getScreenSize());
+			Screen.width = 400;
+			Assert.Equal(1, GameManager.getScreenSize());
+			Assert.Contains("Screen too small!", Scene.Log);
+		}
+		finally
+		{
+			JarLoader.density = 0;
+			Screen.width = 1280;
+		}
+	}
+
+	// Job 8: the ad agent gets both ids; AdvertPlease shows the banner when it starts.
+	[Fact]
+	public void AdObjectsInitAndShowTheBanner()
+	{
+		Play.Start();
+		Assert.Contains("AdmobAd init: banner banner-unit, interstitial interstitial-unit", Scene.Log);
+		int mark = Play.Mark;
+		Play.Add<AdvertPlease>("Advert");
+		EngineHost.RunFrame();
+		Assert.Contains("Banner shown", Play.Since(mark));
+	}
+
+	// Job 9: Escape opens the back screen and closes it again.
+	[Fact]
+	public void EscapeTogglesTheBackScreen()
+	{
+		Play.Start();
+		int mark = Play.Mark;
+		Play.Key(KeyCode.Escape);
+		Assert.Equal("MainMenu_Prefab(Clone), BackScreen_Prefab(Clone)", Play.Screens());
+		Assert.Equal(0.01f, Time.timeScale);
+		Assert.Contains("Banner hidden", Play.Since(mark));
+		Assert.Contains("Backscreen | Opened backscreen", Play.Since(mark));
+		mark = Play.Mark;
+		Play.Key(KeyCode.Escape);
+		Assert.Equal("MainMenu_Prefab(Clone)", Play.Screens());
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Contains("Backscreen | Return to game (Hardware btn)", Play.Since(mark));
+		Assert.Contains("Banner shown", Play.Since(mark));
+	}
+
+	// Escape is ignored while the game loads or an advert is open.
+	[Fact]
+	public void BackScreenWaitsForLoadingAndAdverts()
+	{
+		GameManager gm = Play.InGame();
+		// still loading, as at the very start (no game call sets it back)
+		typeof(StateManager).GetField("loading", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+		Play.Key(KeyCode.Escape);
+		StateManager.loadingFinished();
+		Assert.Equal("MainMenu_Prefab(Clone)", Play.Screens());
+		GameManager.lastInterstitialDisplayTime = 0.001f;
+		EngineHost.RunFrame();
+		Assert.False(StateManager.advertAvailable);
+		Play.Key(KeyCode.Escape);
+		Assert.Equal("MainMenu_Prefab(Clone)", Play.Screens());
+		EngineHost.Wait(2.5f);
+		Play.Key(KeyCode.Escape);
+		Assert.Equal("MainMenu_Prefab(Clone), BackScreen_Prefab(Clone)", Play.Screens());
+		Backscreen_Manager.Instance.closeWindow();
+	}
+}
