@@ -8,7 +8,7 @@ using UnityEngine;
 public static class Program
 {
 	// Objects are made inactive, filled in, then woken together, as a scene load does.
-	static GameObject Make(string name, params Type[] components)
+	public static GameObject Make(string name, params Type[] components)
 	{
 		GameObject go = new GameObject(name);
 		go.SetActive(false);

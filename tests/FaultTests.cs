@@ -195,7 +195,7 @@ public class FaultTests
 	public void CrashLogCooldownsAndBoxes()
 	{
 		Transform logger = World.Logger();
-		StringWriter log = World.Capture();
+		StringWriter log = Scene.Capture();
 		Vector3 o = Vector3.zero, fw = Vector3.forward;
 		CrashLogger.registerCrash(0, o, fw, 10);
 		CrashLogger.registerCrash(1, o, fw, 20);
@@ -220,7 +220,7 @@ public class FaultTests
 	public void ImportFormatsVectorsAndClearing()
 	{
 		EngineHost.Reset();
-		StringWriter log = World.Capture();
+		StringWriter log = Scene.Capture();
 		EventImporter flipped = World.Importer(F.PlayerRestoredFlipped, "||[[1.00||2.00||3.00||0.00||0.00||1.00||0.00||-1.00||0.00||]],2\n" + World.Crashes.Split('\n')[1]);
 		EventImporter vectors = World.Importer(F.PlayerCrashed, World.Crashes);
 		vectors.forceVectors = true;

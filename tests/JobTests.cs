@@ -186,7 +186,7 @@ public class JobTests
 	public void CrashAndRestoreAreLogged()
 	{
 		World.Logger();
-		StringWriter log = World.Capture();
+		StringWriter log = Scene.Capture();
 		CrashLogger.registerCrash(1, new Vector3(1, 2, 3), Vector3.forward, 25.5f);
 		CrashLogger.registerRestore(2, new Vector3(1, 2, 3), Vector3.forward, Vector3.up);
 		Assert.Contains("Analytics event: PlayerCrashed1 | ||[[1.00||2.00||3.00||0.00||0.00||1.00||25.50||]] |  | 0", log.ToString());

@@ -28,18 +28,6 @@ static class Play
 		return gm;
 	}
 
-	// A scene object: made inactive, given its component, filled in, then woken.
-	public static T Add<T>(string name, Action<T> fill = null) where T : MonoBehaviour
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		T c = go.AddComponent<T>();
-		if (fill != null)
-			fill(c);
-		go.SetActive(true);
-		return c;
-	}
-
 	// The screens under the root UI.
 	public static string Screens()
 	{
@@ -335,7 +323,7 @@ public class ManagerTests
 		Play.Start();
 		Assert.Contains("AdmobAd init: banner banner-unit, interstitial interstitial-unit", Scene.Log);
 		int mark = Play.Mark;
-		Play.Add<AdvertPlease>("Advert");
+		World.Make<AdvertPlease>("Advert");
 		EngineHost.RunFrame();
 		Assert.Contains("Banner shown", Play.Since(mark));
 	}

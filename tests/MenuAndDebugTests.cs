@@ -25,7 +25,7 @@ public class MenuAndDebugTests
 	public void DebugButtonsUnlockChangeDistanceAndClear()
 	{
 		GameManager gm = Play.Start();
-		GameObject debug = Play.Add<DebugHandler>("DebugButtons").gameObject;
+		GameObject debug = World.Make<DebugHandler>("DebugButtons").gameObject;
 		debug.SendMessage("buttonPressed", "unlock_all");
 		CollectyCoin.cacheDirty = true;
 		Assert.Equal(150, CollectyCoin.getNumCollectedCoins());
@@ -48,7 +48,7 @@ public class MenuAndDebugTests
 	public void ClearSettingsRunsOncePerRequest()
 	{
 		GameManager gm = Play.Start();
-		GameObject debug = Play.Add<DebugHandler>("DebugButtons").gameObject;
+		GameObject debug = World.Make<DebugHandler>("DebugButtons").gameObject;
 		int mark = Play.Mark;
 		debug.SendMessage("buttonPressed", "unknown");
 		EngineHost.RunFrame();
@@ -71,7 +71,7 @@ public class MenuAndDebugTests
 		IAB_Manager.recordPurchase("bought_car_1");
 		try
 		{
-			Play.Add<DebugClear>("Wipe").SendMessage("OnClick");
+			World.Make<DebugClear>("Wipe").SendMessage("OnClick");
 			Assert.False(IAB_Manager.boughtOneThing());
 			Assert.Equal(0, gm.getIntData("totalplays"));
 			Assert.Equal("", Play.Screens());
@@ -91,7 +91,7 @@ public class MenuAndDebugTests
 	public void DebugWipeQuitsOnceAfterFiveSeconds()
 	{
 		Play.Start();
-		DebugClear wipe = Play.Add<DebugClear>("Wipe");
+		DebugClear wipe = World.Make<DebugClear>("Wipe");
 		wipe.SendMessage("OnClick");
 		EngineHost.Wait(3);
 		int mark = Play.Mark;
@@ -188,7 +188,7 @@ public class MenuAndDebugTests
 
 	static MenuControl Button(string name, string screenName)
 	{
-		MenuControl b = Play.Add<MenuControl>(name, m => { m.gameObject.AddComponent<GUITexture>(); m.screenName = screenName; });
+		MenuControl b = World.Make<MenuControl>(name, m => { m.gameObject.AddComponent<GUITexture>(); m.screenName = screenName; });
 		EngineHost.RunFrame();
 		return b;
 	}
@@ -241,7 +241,7 @@ public class MenuAndDebugTests
 
 	static UICONTROL Ui(string screenName, GameObject game = null, GameObject menu = null)
 	{
-		UICONTROL u = Play.Add<UICONTROL>("Ui", c => { c.ScreenName = screenName; c.game = game; c.menu = menu; });
+		UICONTROL u = World.Make<UICONTROL>("Ui", c => { c.ScreenName = screenName; c.game = game; c.menu = menu; });
 		EngineHost.RunFrame();
 		return u;
 	}
@@ -284,9 +284,9 @@ public class MenuAndDebugTests
 	static GameObject PreClose(out preCloseWindow window)
 	{
 		GameObject ui = new GameObject("GameUi");
-		Play.Add<preclosefix>("Fix", f => f.ui = ui);
+		World.Make<preclosefix>("Fix", f => f.ui = ui);
 		EngineHost.RunFrame();
-		window = Play.Add<preCloseWindow>("PreClose", w => w.selfWindow = w.gameObject);
+		window = World.Make<preCloseWindow>("PreClose", w => w.selfWindow = w.gameObject);
 		EngineHost.RunFrame();
 		return ui;
 	}

@@ -13,12 +13,19 @@ static class Scene
 		if (freshData)
 			PlayerPrefs.DeleteAll();
 		PlayerPrefs.Save();
-		log = new StringWriter();
-		Console.SetOut(log);
+		Capture();
 		Program.BuildMenuScene();
 		EngineHost.RunFrame();
 		return GameManager.Instance;
 	}
 
 	public static string Log { get { return log.ToString(); } }
+
+	// The log from here on.
+	public static StringWriter Capture()
+	{
+		log = new StringWriter();
+		Console.SetOut(log);
+		return log;
+	}
 }

@@ -8,11 +8,7 @@ static class World
 {
 	public static GameObject Obj(string name, params Type[] types)
 	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		foreach (Type t in types)
-			go.AddComponent(t);
-		return go;
+		return Program.Make(name, types);
 	}
 
 	public static GameObject Live(string name, params Type[] types)
@@ -23,11 +19,12 @@ static class World
 	}
 
 	// An object with these components and T last; T is filled in before the object wakes.
-	public static T Make<T>(string name, Action<T> fill, params Type[] types) where T : Component
+	public static T Make<T>(string name, Action<T> fill = null, params Type[] types) where T : Component
 	{
 		GameObject go = Obj(name, types);
 		T c = go.AddComponent<T>();
-		fill(c);
+		if (fill != null)
+			fill(c);
 		go.SetActive(true);
 		return c;
 	}
@@ -52,14 +49,6 @@ static class World
 	public static void Pool(params string[] names)
 	{
 		Make<PoolManager>("Pool", p => { foreach (string n in names) p.templates.Add(n == "Puff" ? Obj(n, typeof(FlyingCone)) : Obj(n)); });
-	}
-
-	// The log from here on.
-	public static StringWriter Capture()
-	{
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		return w;
 	}
 
 	public static CPortal Portal(CPortal target, Vector3 pos, float yaw)

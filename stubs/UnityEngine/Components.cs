@@ -138,14 +138,8 @@ namespace UnityEngine
 				pixels[i] = Color.black;
 		}
 
-		// Nothing is rendered, so the screen reads back black.
-		public void ReadPixels(Rect source, int destX, int destY)
-		{
-			for (int y = 0; y < (int)source.height; y++)
-				for (int x = 0; x < (int)source.width; x++)
-					if (destX + x < width && destY + y < height)
-						pixels[(destY + y) * width + destX + x] = Color.black;
-		}
+		// Nothing is rendered, so the screen reads back as the black the texture starts with.
+		public void ReadPixels(Rect source, int destX, int destY) { }
 
 		public void Apply() { }
 
@@ -247,14 +241,12 @@ namespace UnityEngine
 		internal static int pass;
 		public static GUISkin skin = new GUISkin();
 
-		public static void Label(Rect position, string text) { Label(position, text, null); }
 		public static void Label(Rect position, string text, GUIStyle style)
 		{
 			if (pass == 1)
 				texts.Add(text);
 		}
 
-		public static bool Button(Rect position, string text) { return Button(position, text, null); }
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
 			Label(position, text, style);

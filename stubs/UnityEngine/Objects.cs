@@ -220,7 +220,6 @@ namespace UnityEngine
 			}
 		}
 		internal bool awoken, started;
-		internal long order;
 	}
 
 	public class MonoBehaviour : Behaviour
