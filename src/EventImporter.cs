@@ -325,6 +325,8 @@ using System.Collections.Generic;
 							bool success7 = float.TryParse(values[7],out hitNormalX);
 							bool success8 = float.TryParse(values[8],out hitNormalY);
 							bool success9 = float.TryParse(values[9],out hitNormalZ);
+							// Restores are drawn 1 unit long, as CrashLogger draws them.
+							magnitude = 1f;
 							
 							if (success1 && success2 && success3 && success4 && success5 && success6 && success7 && success8 && success9)
 							{

@@ -346,7 +346,7 @@ public class GameManager : MonoBehaviour
 	
 	public void spawnVehicle (int id)
 	{
-		Instantiate(Instance.availableVehicles[id]);
+		spawnAndEnableCar(Instance.availableVehicles[id]);
 	}
 	
 	/// <summary>
@@ -503,6 +503,7 @@ public class GameManager : MonoBehaviour
 		
 		if (!String.IsNullOrEmpty(levelName))
 		{
+			playerInGame = false;
 			// Check level vailidity
 			StartCoroutine(loadSceneRoutine(levelName));
 		}
@@ -561,6 +562,7 @@ public class GameManager : MonoBehaviour
 			
 			// Set in memory only; no saveData here.
 			setIntData("selectedVehicle", Instance.selectedVehicle);
+			setStringData("selectedColour", Instance.selectedColour);
 		
 			GoogleAnalytics.Instance.LogEvent("Selected Vehicle", 
 				"Vehicle ID: " + Instance.selectedVehicle,
@@ -578,6 +580,7 @@ public class GameManager : MonoBehaviour
 			removeAllPrefabs();
 			StateManager.carSelectClosed();
 			StateManager.controlSelectOpened();
+			playerInGame = true;
 			
 			displayPrefab (Instance.Controls_Prefab);
 			break;
@@ -707,7 +710,7 @@ public class GameManager : MonoBehaviour
 				}
 			}
 			
-			Screen_Manager.Instance.Screen_MainGame(false);
+			Screen_Manager.Instance.Screen_MainGame(Screen_Manager.currentlyStunt);
 			
 			break;
 		case "Initial":

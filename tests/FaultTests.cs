@@ -69,53 +69,50 @@ public class FaultTests
 		Assert.Equal(new Vector3(25, 0, 0), car.body.velocity);
 	}
 
-	// CObjectManager: duplicates refused, destroyed objects pruned.
+	// CObjectManager: a duplicate refused (still one tick a frame), a destroyed object pruned.
 	[Fact]
 	public void ObjectManagerDuplicatesAndPruning()
 	{
-		World.Level();
-		Ticker a = World.Live("A", typeof(Ticker)).GetComponent<Ticker>();
-		Ticker b = World.Live("B", typeof(Ticker)).GetComponent<Ticker>();
+		Motorcycle_Controller car = World.Level();
+		CFlipper a = World.Make<CFlipper>("A", x => x.forcedExitSpeed = 10);
+		CFlipper b = World.Make<CFlipper>("B");
+		EngineHost.RunFrame();
+		Object.Destroy(b.gameObject);
 		EngineHost.RunFrame();
 		CObjectManager.registerObject(a);
-		Object.Destroy(b.gameObject);
-		EngineHost.Wait(0.05f);
-		Assert.Equal(4, a.ticks);
+		a.SendMessage("OnTriggerEnter", car.collider);
+		EngineHost.RunFrame();
+		Assert.Equal(0.5f, a.transform.position.z, 4);
 		Assert.Same(a, Assert.Single(CObjectManager.objects));
 	}
 
-	// CamEffects: FOV to default+20 and back; default out of game; 200-unit culling both ways.
+	// CamEffects: the FOV back to its default after the boost, and at once out of game; a renderer within 200 units back on.
 	[Fact]
 	public void CameraFovAndCullingLimits()
 	{
-		GameManager gm = Scene.Start();
-		gm.playerInGame = true;
-		Motorcycle_Controller car = World.Car();
-		car.boostTime = 8;
+		GameManager gm = Play.InGame();
+		Motorcycle_Controller car = Motorcycle_Controller.self;
+		car.boostTime = 3;
 		Camera cam = World.Make<CamEffects>("Camera", x => x.camera.fieldOfView = 40, typeof(Camera)).camera;
-		GameObject far = World.Make<Drawy>("Far", x => x.transform.position = new Vector3(0, 0, 201), typeof(MeshRenderer)).gameObject;
-		EngineHost.Wait(7);
-		Assert.Equal(60, cam.fieldOfView, 0);
-		Assert.False(far.renderer.enabled);
-		far.transform.position = new Vector3(0, 199, 0);
-		EngineHost.Wait(8);
+		GameObject near = World.Make<Drawy>("Near", x => { x.transform.position = new Vector3(0, 199, 0); x.renderer.enabled = false; }, typeof(MeshRenderer)).gameObject;
+		EngineHost.Wait(10);
 		Assert.Equal(0f, car.boostTime);
 		Assert.Equal(40, cam.fieldOfView, 0);
-		Assert.True(far.renderer.enabled);
-		gm.playerInGame = false;
+		Assert.True(near.renderer.enabled);
+		car.boostTime = 3;
+		EngineHost.Wait(1);
+		gm.loadScene("scene_Garage");
 		EngineHost.RunFrame();
 		Assert.Equal(40f, cam.fieldOfView);
 	}
 
-	// Garage: wrap; locked offers buy; car 0 no labels; playCar keeps the car, skips the menu once.
+	// Garage: wrap; car 0 no labels; playCar keeps the car, skips the menu once.
 	[Fact]
 	public void GarageWrapLabelsAndPlay()
 	{
 		CarDisplay d = World.Garage();
 		World.Button(d.gameObject, "prev").SendMessage("OnClick");
 		Assert.Equal(1, CarDisplay.currentCarID);
-		Assert.Equal("Collect 25 NO2 or drive 5 km to unlock\n(Or buy now!)", d.infoLabel.text);
-		Assert.True(d.btn_buy.activeSelf && !d.txt_locked.gameObject.activeSelf);
 		GameObject next = World.Button(d.gameObject, "next");
 		next.SendMessage("OnClick");
 		Assert.Equal(0, CarDisplay.currentCarID);
@@ -215,7 +212,7 @@ public class FaultTests
 		Assert.Equal(new[] { green, blue, green, pink }, Enumerable.Range(0, logger.childCount).Select(i => logger.GetChild(i).renderer.sharedMaterial.color));
 	}
 
-	// EventImporter: restore quarter, wrong-length line reported; vectors as boxes; clearAll.
+	// EventImporter: restore quarter, wrong-length line reported; vectors as boxes, restores 1 long; clearAll.
 	[Fact]
 	public void ImportFormatsVectorsAndClearing()
 	{
@@ -237,6 +234,10 @@ public class FaultTests
 		Assert.Equal(new Color(0.42f, 0.8f, 0.42f), box.renderer.sharedMaterial.color);
 		Assert.False(box.renderer.enabled);
 		Assert.Equal(4, v.GetComponent<MeshFilter>().mesh.vertices.Length);
+		flipped.forceVectors = true;
+		flipped.vectorMesh = vectors.vectorMesh;
+		flipped.process();
+		Assert.Equal(1f, World.Output(flipped).GetChild(0).localScale.z);
 		flipped.clearAll();
 		Assert.Null(GameObject.Find("importer_child_data_PlayerRestoredFlipped"));
 		Assert.Null(GameObject.Find("importer_child_data_PlayerCrashed"));

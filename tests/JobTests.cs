@@ -55,24 +55,28 @@ public class JobTests
 		Assert.Equal(2f, car.boostTime);
 	}
 
-	// Job 13: objects ticked once a frame; player x/z tracked.
+	// Job 13: a launched flipper ticked once a frame (a quarter of the gap a tick); player x/z tracked.
 	[Fact]
 	public void ObjectManagerTicks()
 	{
-		World.Level().transform.position = new Vector3(3, 1, 4);
-		Ticker t = World.Live("Ticker", typeof(Ticker)).GetComponent<Ticker>();
-		EngineHost.Wait(0.05f);
-		Assert.Equal(3, t.ticks);
+		Motorcycle_Controller car = World.Level();
+		car.transform.position = new Vector3(3, 1, 4);
+		CFlipper f = World.Make<CFlipper>("Flipper", x => x.forcedExitSpeed = 10);
+		EngineHost.RunFrame();
+		f.SendMessage("OnTriggerEnter", car.collider);
+		EngineHost.RunFrame();
+		EngineHost.RunFrame();
+		Assert.Equal(0.875f, f.transform.position.z, 4);
 		Assert.Equal(3f, CObjectManager.lastPlayerX);
 		Assert.Equal(4f, CObjectManager.lastPlayerZ);
 	}
 
-	// Job 14: the FOV widens while boosting; a far renderer is culled.
+	// Job 14: in game, the FOV widens while boosting; a far renderer is culled.
 	[Fact]
 	public void CameraWidensAndCulls()
 	{
-		Scene.Start().playerInGame = true;
-		World.Car().boostTime = 5;
+		Play.InGame();
+		Motorcycle_Controller.self.boostTime = 5;
 		Camera cam = World.Live("Camera", typeof(Camera), typeof(CamEffects)).GetComponent<Camera>();
 		GameObject far = World.Make<Drawy>("Far", x => x.transform.position = new Vector3(0, 0, 300), typeof(MeshRenderer)).gameObject;
 		EngineHost.Wait(1);

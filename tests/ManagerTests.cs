@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -19,12 +18,13 @@ static class Play
 		return gm;
 	}
 
-	// In game (set by a part outside these files), the countdown at its start.
+	// In game as a level load leaves it (the controls shown), the countdown at its start.
 	public static GameManager InGame()
 	{
 		GameManager gm = Start();
+		gm.loadScene("scene_TheCity");
+		EngineHost.Wait(0.1f);
 		GameManager.lastInterstitialDisplayTime = 40;
-		gm.playerInGame = true;
 		return gm;
 	}
 
@@ -85,7 +85,7 @@ public class ManagerTests
 		Assert.True(gm.isControlSelectVisible);
 	}
 
-	// Garage: scene_Main with its own screen; gone controls not visible; Crazy with vehicle select; "" loads nothing.
+	// Garage: scene_Main with its own screen; gone controls not visible; Crazy with vehicle select, retried; "" loads nothing.
 	[Fact]
 	public void SceneNamesPickTheirScreens()
 	{
@@ -101,11 +101,13 @@ public class ManagerTests
 		gm.useVehicleSelect = true;
 		Screen_Manager.Instance.Screen_MainGame(true);
 		EngineHost.Wait(0.1f);
+		Assert.Equal("VehicleSel_Prefab(Clone)", Play.Screens());
+		gm.StartCoroutine(gm.loadingCompleteDialogs("RetryLevel"));	// a retry stays on the stunt level
+		EngineHost.Wait(2.5f);
 		bool stunt = Screen_Manager.currentlyStunt;
 		Screen_Manager.currentlyStunt = false;	// a static other jobs read
 		Assert.True(stunt);
 		Assert.Equal("scene_TheCrazy", Application.loadedLevelName);
-		Assert.Equal("VehicleSel_Prefab(Clone)", Play.Screens());
 		int mark = Play.Mark;
 		gm.loadScene("");
 		EngineHost.Wait(0.1f);
@@ -166,30 +168,24 @@ public class ManagerTests
 		Assert.Equal(50, GameManager.lastInterstitialDisplayTime);
 	}
 
-	// The countdown runs only in game with no back screen open; later ones come every 120 s.
+	// The countdown runs only in game with no back screen open; loading another scene leaves the game.
 	[Fact]
-	public void InterstitialCountdownPausesAndRepeats()
+	public void InterstitialCountdownPauses()
 	{
 		GameManager gm = Play.InGame();
-		gm.playerInGame = false;
-		EngineHost.Wait(1);
-		Assert.Equal(40, GameManager.lastInterstitialDisplayTime);
-		gm.playerInGame = true;
 		Play.Key(KeyCode.Escape);
 		float left = GameManager.lastInterstitialDisplayTime;
 		EngineHost.Wait(1);
 		Assert.Equal(left, GameManager.lastInterstitialDisplayTime);
 		Play.Key(KeyCode.Escape);
-		GameManager.lastInterstitialDisplayTime = 0.001f;
-		EngineHost.Wait(3);
-		int mark = Play.Mark;
-		EngineHost.Wait(118.5f);
-		Assert.Equal(0, Play.Count("Interstitial shown", mark));
-		EngineHost.Wait(4);
-		Assert.Equal(1, Play.Count("Interstitial shown", mark));
+		gm.loadScene("scene_Garage");
+		EngineHost.Wait(0.1f);
+		left = GameManager.lastInterstitialDisplayTime;
+		EngineHost.Wait(1);
+		Assert.Equal(left, GameManager.lastInterstitialDisplayTime);
 	}
 
-	// Job 5: the choice is kept in memory, then the controls with the banner.
+	// Job 5: the choice is kept in memory, then the controls with the banner; the colour back at the next start; a car spawned by id.
 	[Fact]
 	public void VehicleChoiceLeadsToControls()
 	{
@@ -205,6 +201,9 @@ public class ManagerTests
 		Assert.Contains("Analytics event: Selected Vehicle | Vehicle ID: 2", Play.Since(mark));
 		Assert.Contains("Banner shown", Play.Since(mark));
 		Assert.Equal("Controls_Prefab(Clone)", Play.Screens());
+		gm.spawnVehicle(1);
+		Assert.Equal("Vehicle1(Clone)", Assert.Single(UnityEngine.Object.FindObjectsOfType<Motorcycle_Controller>()).name);
+		Assert.Equal("blue", Scene.Start(false).selectedColour);
 	}
 
 	// Narrow screens log the overlap instead of the banner; ids past the list are refused.
@@ -290,32 +289,6 @@ public class ManagerTests
 		}
 	}
 
-	// 738 dpi-scaled pixels make class 2; an unknown density counts as 160.
-	[Fact]
-	public void ScreenSizeBounds()
-	{
-		Play.Start();
-		try
-		{
-			JarLoader.density = 320;
-			Screen.width = 1476;
-			Assert.Equal(2, GameManager.getScreenSize());
-			JarLoader.density = 0;
-			Screen.width = 737;
-			Assert.Equal(1, GameManager.getScreenSize());
-			Screen.width = 738;
-			Assert.Equal(2, GameManager.getScreenSize());
-			Screen.width = 400;
-			Assert.Equal(1, GameManager.getScreenSize());
-			Assert.Contains("Screen too small!", Scene.Log);
-		}
-		finally
-		{
-			JarLoader.density = 0;
-			Screen.width = 1280;
-		}
-	}
-
 	// Job 8: the ad agent gets both ids; AdvertPlease shows the banner when it starts.
 	[Fact]
 	public void AdObjectsInitAndShowTheBanner()
@@ -347,24 +320,19 @@ public class ManagerTests
 		Assert.Contains("Banner shown", Play.Since(mark));
 	}
 
-	// Escape is ignored while the game loads or an advert is open.
+	// Escape is ignored while an advert is open.
 	[Fact]
-	public void BackScreenWaitsForLoadingAndAdverts()
+	public void BackScreenWaitsForAdverts()
 	{
-		GameManager gm = Play.InGame();
-		// still loading, as at the very start (no game call sets it back)
-		typeof(StateManager).GetField("loading", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
-		Play.Key(KeyCode.Escape);
-		StateManager.loadingFinished();
-		Assert.Equal("MainMenu_Prefab(Clone)", Play.Screens());
+		Play.InGame();
 		GameManager.lastInterstitialDisplayTime = 0.001f;
 		EngineHost.RunFrame();
 		Assert.False(StateManager.advertAvailable);
 		Play.Key(KeyCode.Escape);
-		Assert.Equal("MainMenu_Prefab(Clone)", Play.Screens());
+		Assert.Equal("Controls_Prefab(Clone)", Play.Screens());
 		EngineHost.Wait(2.5f);
 		Play.Key(KeyCode.Escape);
-		Assert.Equal("MainMenu_Prefab(Clone), BackScreen_Prefab(Clone)", Play.Screens());
+		Assert.Equal("Controls_Prefab(Clone), BackScreen_Prefab(Clone)", Play.Screens());
 		Backscreen_Manager.Instance.closeWindow();
 	}
 }

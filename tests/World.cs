@@ -170,10 +170,3 @@ static class World
 			File.Delete(f);
 	}
 }
-
-// A scene object that counts its ticks.
-public class Ticker : CObject
-{
-	public int ticks;
-	public override void Tick() { ticks++; }
-}
