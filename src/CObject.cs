@@ -1,6 +1,8 @@
-// Base of the level objects that CObjectManager ticks and resets.
 using UnityEngine;
 
+/// <summary>
+/// Base of the level objects that CObjectManager ticks and resets.
+/// </summary>
 public class CObject : MonoBehaviour
 {
 	protected Vector3 _startPos;

@@ -1,6 +1,8 @@
-// Clears every saved setting once when asked.
 using UnityEngine;
 
+/// <summary>
+/// Clears every saved setting once when asked.
+/// </summary>
 public class ClearSettings : MonoBehaviour
 {
 	public static bool forceClear;

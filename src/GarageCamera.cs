@@ -1,6 +1,8 @@
-// The garage's camera, moved by CarDisplay.
 using UnityEngine;
 
+/// <summary>
+/// The garage's camera, which CarDisplay moves.
+/// </summary>
 public class GarageCamera : MonoBehaviour
 {
 	public static GarageCamera self;

@@ -1,8 +1,10 @@
-// Car unlocks by NO2 collected or distance driven, and short flashed messages on a label.
 using UnityEngine;
 using System.Collections.Generic;
 using System.Globalization;
 
+/// <summary>
+/// Car unlocks by NO2 collected or distance driven, and short flashed messages on a label.
+/// </summary>
 public class Instructor : MonoBehaviour
 {
 	public UILabel label;

@@ -1,17 +1,14 @@
-// The garage's purchase panels; one is shown at a time.
 using UnityEngine;
 
+/// <summary>
+/// The garage's purchase panel for the cars; setPanel shows it.
+/// </summary>
 public class Moo_Purchase : MonoBehaviour
 {
 	public GameObject sub_cars;
 
-	GameObject shownPanel;
-
 	public void setPanel(GameObject panel)
 	{
-		if (shownPanel != null && shownPanel != panel)
-			shownPanel.SetActive(false);
 		panel.SetActive(true);
-		shownPanel = panel;
 	}
 }

@@ -1,6 +1,8 @@
-// The vehicle's controller: the player car, its body and boost, and how the garage camera frames it.
 using UnityEngine;
 
+/// <summary>
+/// The vehicle's controller: the player car, its body and boost, and how the garage camera frames it.
+/// </summary>
 public class Motorcycle_Controller : MonoBehaviour
 {
 	public static Motorcycle_Controller self;

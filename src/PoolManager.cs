@@ -1,7 +1,9 @@
-// Makes copies of named templates and keeps unmade ones for reuse.
 using UnityEngine;
 using System.Collections.Generic;
 
+/// <summary>
+/// Makes copies of named templates and keeps unmade ones for reuse.
+/// </summary>
 public class PoolManager : MonoBehaviour
 {
 	public static PoolManager self;

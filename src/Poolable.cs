@@ -1,6 +1,8 @@
-// Base of the objects PoolManager hands out again.
 using UnityEngine;
 
+/// <summary>
+/// Base of the objects PoolManager hands out again.
+/// </summary>
 public class Poolable : MonoBehaviour
 {
 	public virtual void resetPoolable()

@@ -1,6 +1,8 @@
-// Bursts of pooled cones flying out from a point.
 using UnityEngine;
 
+/// <summary>
+/// Bursts of pooled cones flying out from a point.
+/// </summary>
 public static class Puff
 {
 	public static void makeManyPuffs(Vector3 pos)

@@ -1,6 +1,8 @@
-// Moves between the game's main screens through GameManager.
 using UnityEngine;
 
+/// <summary>
+/// Moves between the game's main screens through GameManager.
+/// </summary>
 public class Screen_Manager : MonoBehaviour
 {
 	public static Screen_Manager Instance;

@@ -1,4 +1,6 @@
-// Knows whether the game is loading, an advert is open or the back screen is open.
+/// <summary>
+/// Knows whether the game is loading, an advert is open or the back screen is open.
+/// </summary>
 public static class StateManager
 {
 	static bool loading = true;

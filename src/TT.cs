@@ -1,4 +1,6 @@
-// Wraps texts in NGUI colour codes.
+/// <summary>
+/// Wraps texts in NGUI colour codes.
+/// </summary>
 public static class TT
 {
 	public static string green(string text)

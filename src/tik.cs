@@ -1,6 +1,8 @@
-// Level loader: remembers the current level and which levels have been played.
 using UnityEngine;
 
+/// <summary>
+/// Level loader: remembers the current level and which levels have been played.
+/// </summary>
 public class tik : MonoBehaviour
 {
 	public static tik Instance;

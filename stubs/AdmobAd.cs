@@ -1,4 +1,4 @@
-// Stand-in for the AdMob agent plug-in (not rebuilt): keeps the agent's object and records the ad ids.
+// Stand-in for the AdMob agent plug-in (not rebuilt): keeps the agent's object and logs the ad ids it is given.
 using UnityEngine;
 
 public static class AdmobAdAgent
@@ -17,9 +17,6 @@ public class AdmobAd
 {
 	static AdmobAd instance;
 
-	public string bannerId;
-	public string interstitialId;
-
 	public static AdmobAd Instance()
 	{
 		if (instance == null)
@@ -29,8 +26,6 @@ public class AdmobAd
 
 	public void Init(string bannerId, string interstitialId)
 	{
-		this.bannerId = bannerId;
-		this.interstitialId = interstitialId;
 		Debug.Log("AdmobAd init: banner " + bannerId + ", interstitial " + interstitialId);
 	}
 }

@@ -35,8 +35,6 @@ namespace GoogleMobileAds.Api
 
 	public class BannerView
 	{
-		string adUnitId;
-
 		// A banner is never closed here.
 #pragma warning disable 67
 		public event EventHandler<EventArgs> OnAdClosed;
@@ -44,7 +42,6 @@ namespace GoogleMobileAds.Api
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position)
 		{
-			this.adUnitId = adUnitId;
 		}
 
 		public void LoadAd(AdRequest request)
@@ -64,7 +61,6 @@ namespace GoogleMobileAds.Api
 
 	public class InterstitialAd
 	{
-		string adUnitId;
 		bool loaded;
 
 		public event EventHandler<EventArgs> OnAdLoaded;
@@ -72,7 +68,6 @@ namespace GoogleMobileAds.Api
 
 		public InterstitialAd(string adUnitId)
 		{
-			this.adUnitId = adUnitId;
 		}
 
 		// The ad arrives on the next frame.

@@ -50,7 +50,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public bool isPlaying;
 		public void Play() { isPlaying = true; }
 	}
@@ -110,9 +109,8 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Shader shader;
 		public Color color = Color.white;
-		public Material(Shader shader) { this.shader = shader; }
+		public Material(Shader shader) { }
 	}
 
 	public class TextAsset : Object

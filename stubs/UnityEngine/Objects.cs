@@ -28,17 +28,10 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
+		// Every caller copies a GameObject.
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			if (original is GameObject)
-				return (T)(Object)Engine.Clone((GameObject)(Object)original);
-			if (original is Component)
-			{
-				Dictionary<object, object> map = new Dictionary<object, object>();
-				Engine.Clone(((Component)(Object)original).gameObject, map);
-				return (T)map[original];
-			}
-			return original;
+			return (T)(Object)Engine.Clone((GameObject)(Object)original);
 		}
 
 		// Takes effect at the end of the frame.
@@ -54,10 +47,8 @@ namespace UnityEngine
 				return;
 			if (obj is GameObject)
 				Engine.DestroyObject((GameObject)obj);
-			else if (obj is Component)
-				Engine.DestroyComponent((Component)obj);
 			else
-				obj.destroyed = true;
+				Engine.DestroyComponent((Component)obj);
 		}
 
 		// Scene loads make and destroy no object here, so every object already lives on.
@@ -84,7 +75,6 @@ namespace UnityEngine
 		internal bool _active = true;
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -163,7 +153,6 @@ namespace UnityEngine
 		{
 			Engine.SendMessage(this, methodName, value, options);
 		}
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		// Active objects only, as in Unity.
 		public static GameObject Find(string name)
