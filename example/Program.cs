@@ -42,11 +42,16 @@ public static class Program
 		return manager;
 	}
 
-	static void Show(string command)
+	// The screens under the root UI.
+	public static string Screens()
 	{
 		GameObject root = GameManager.Instance != null ? GameManager.Instance.UIContain : null;
-		string screens = root == null ? "" : string.Join(", ", Enumerable.Range(0, root.transform.childCount).Select(i => root.transform.GetChild(i).name));
-		Console.WriteLine("> " + command + " | level: " + Application.loadedLevelName + " | screens: " + screens + (GameManager.lastCar ? " | car: " + GameManager.lastCar.name : "") + " | timeScale: " + Time.timeScale);
+		return root == null ? "" : string.Join(", ", Enumerable.Range(0, root.transform.childCount).Select(i => root.transform.GetChild(i).name));
+	}
+
+	static void Show(string command)
+	{
+		Console.WriteLine("> " + command + " | level: " + Application.loadedLevelName + " | screens: " + Screens() + (GameManager.lastCar ? " | car: " + GameManager.lastCar.name : "") + " | timeScale: " + Time.timeScale);
 	}
 
 	static object Arg(string text)

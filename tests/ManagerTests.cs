@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -26,13 +25,6 @@ static class Play
 		EngineHost.Wait(0.1f);
 		GameManager.lastInterstitialDisplayTime = 40;
 		return gm;
-	}
-
-	// The screens under the root UI.
-	public static string Screens()
-	{
-		Transform root = GameManager.Instance.UIContain.transform;
-		return string.Join(", ", Enumerable.Range(0, root.childCount).Select(i => root.GetChild(i).name));
 	}
 
 	public static int Mark { get { return Scene.Log.Length; } }
@@ -75,13 +67,13 @@ public class ManagerTests
 		GameManager gm = Play.Start();
 		GameManager.cachedVehicleID = 1;
 		gm.gameObject.SendMessage("loadScene", "scene_TheCity");
-		Assert.Equal("Loading_Prefab(Clone)", Play.Screens());
+		Assert.Equal("Loading_Prefab(Clone)", Program.Screens());
 		EngineHost.Wait(0.1f);
 		Assert.Equal("scene_TheCity", Application.loadedLevelName);
 		Assert.Equal("Vehicle1(Clone)", GameManager.lastCar.name);
 		Assert.True(GameManager.lastCar.activeInHierarchy);
 		Assert.Null(GameManager.lastCar.GetComponent<CarDestroy>());
-		Assert.Equal("Controls_Prefab(Clone)", Play.Screens());
+		Assert.Equal("Controls_Prefab(Clone)", Program.Screens());
 		Assert.True(gm.isControlSelectVisible);
 	}
 
@@ -93,15 +85,15 @@ public class ManagerTests
 		gm.loadScene("scene_TheCity");
 		EngineHost.Wait(0.1f);
 		gm.loadScene("scene_Garage");
-		Assert.Equal("Loading_Prefab(Clone)", Play.Screens());
+		Assert.Equal("Loading_Prefab(Clone)", Program.Screens());
 		Assert.False(gm.isControlSelectVisible);
 		EngineHost.Wait(0.1f);
 		Assert.Equal("scene_Main", Application.loadedLevelName);
-		Assert.Equal("CarSelect_Prefab(Clone)", Play.Screens());
+		Assert.Equal("CarSelect_Prefab(Clone)", Program.Screens());
 		gm.useVehicleSelect = true;
 		Screen_Manager.Instance.Screen_MainGame(true);
 		EngineHost.Wait(0.1f);
-		Assert.Equal("VehicleSel_Prefab(Clone)", Play.Screens());
+		Assert.Equal("VehicleSel_Prefab(Clone)", Program.Screens());
 		gm.StartCoroutine(gm.loadingCompleteDialogs("RetryLevel"));	// a retry stays on the stunt level
 		EngineHost.Wait(2.5f);
 		bool stunt = Screen_Manager.currentlyStunt;
@@ -113,7 +105,7 @@ public class ManagerTests
 		EngineHost.Wait(0.1f);
 		Assert.Contains("Attempted to load invalid scene! ()", Play.Since(mark));
 		Assert.DoesNotContain("Loaded level", Play.Since(mark));
-		Assert.Equal("", Play.Screens());
+		Assert.Equal("", Program.Screens());
 	}
 
 	// Job 4: the periodic interstitial after 40 s in game, then 120.
@@ -200,7 +192,7 @@ public class ManagerTests
 		Assert.DoesNotContain("selectedVehicle", Disk);
 		Assert.Contains("Analytics event: Selected Vehicle | Vehicle ID: 2", Play.Since(mark));
 		Assert.Contains("Banner shown", Play.Since(mark));
-		Assert.Equal("Controls_Prefab(Clone)", Play.Screens());
+		Assert.Equal("Controls_Prefab(Clone)", Program.Screens());
 		gm.spawnVehicle(1);
 		Assert.Equal("Vehicle1(Clone)", Assert.Single(UnityEngine.Object.FindObjectsOfType<Motorcycle_Controller>()).name);
 		Assert.Equal("blue", Scene.Start(false).selectedColour);
@@ -244,7 +236,7 @@ public class ManagerTests
 		gm.updateHealth(0);
 		EngineHost.Wait(2.5f);
 		Assert.Equal("scene_LevelEnd", Application.loadedLevelName);
-		Assert.Equal("LevelEnd_Prefab(Clone)", Play.Screens());
+		Assert.Equal("LevelEnd_Prefab(Clone)", Program.Screens());
 	}
 
 	// Health off is ignored; the level end and a retry wait adWaitTime for the advert.
@@ -254,23 +246,23 @@ public class ManagerTests
 		GameManager gm = Play.Start();
 		gm.updateHealth(0);
 		EngineHost.Wait(0.1f);
-		Assert.Equal("MainMenu_Prefab(Clone)", Play.Screens());
+		Assert.Equal("MainMenu_Prefab(Clone)", Program.Screens());
 		gm.adWaitTime = 1;
 		Screen_Manager.Instance.Screen_LevelEnd();
 		EngineHost.Wait(0.9f);
-		Assert.Equal("Loading_Prefab(Clone)", Play.Screens());
+		Assert.Equal("Loading_Prefab(Clone)", Program.Screens());
 		EngineHost.Wait(0.3f);
-		Assert.Equal("LevelEnd_Prefab(Clone)", Play.Screens());
+		Assert.Equal("LevelEnd_Prefab(Clone)", Program.Screens());
 		gm.StartCoroutine(gm.loadingCompleteDialogs("RetryLevel"));
 		EngineHost.Wait(0.9f);
 		Assert.Equal("scene_LevelEnd", Application.loadedLevelName);
 		EngineHost.Wait(0.3f);
 		Assert.Equal("scene_TheCity", Application.loadedLevelName);
-		Assert.Equal("Controls_Prefab(Clone)", Play.Screens());
+		Assert.Equal("Controls_Prefab(Clone)", Program.Screens());
 		gm.showLevelEndInterstitial = false;	// no advert: no wait
 		Screen_Manager.Instance.Screen_LevelEnd();
 		EngineHost.Wait(0.1f);
-		Assert.Equal("LevelEnd_Prefab(Clone)", Play.Screens());
+		Assert.Equal("LevelEnd_Prefab(Clone)", Program.Screens());
 	}
 
 	// Job 7: 320 dpi, 1280 wide is class 1.
@@ -308,13 +300,13 @@ public class ManagerTests
 		Play.Start();
 		int mark = Play.Mark;
 		Play.Key(KeyCode.Escape);
-		Assert.Equal("MainMenu_Prefab(Clone), BackScreen_Prefab(Clone)", Play.Screens());
+		Assert.Equal("MainMenu_Prefab(Clone), BackScreen_Prefab(Clone)", Program.Screens());
 		Assert.Equal(0.01f, Time.timeScale);
 		Assert.Contains("Banner hidden", Play.Since(mark));
 		Assert.Contains("Backscreen | Opened backscreen", Play.Since(mark));
 		mark = Play.Mark;
 		Play.Key(KeyCode.Escape);
-		Assert.Equal("MainMenu_Prefab(Clone)", Play.Screens());
+		Assert.Equal("MainMenu_Prefab(Clone)", Program.Screens());
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Contains("Backscreen | Return to game (Hardware btn)", Play.Since(mark));
 		Assert.Contains("Banner shown", Play.Since(mark));
@@ -329,10 +321,10 @@ public class ManagerTests
 		EngineHost.RunFrame();
 		Assert.False(StateManager.advertAvailable);
 		Play.Key(KeyCode.Escape);
-		Assert.Equal("Controls_Prefab(Clone)", Play.Screens());
+		Assert.Equal("Controls_Prefab(Clone)", Program.Screens());
 		EngineHost.Wait(2.5f);
 		Play.Key(KeyCode.Escape);
-		Assert.Equal("Controls_Prefab(Clone), BackScreen_Prefab(Clone)", Play.Screens());
+		Assert.Equal("Controls_Prefab(Clone), BackScreen_Prefab(Clone)", Program.Screens());
 		Backscreen_Manager.Instance.closeWindow();
 	}
 }

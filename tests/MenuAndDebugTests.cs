@@ -74,7 +74,7 @@ public class MenuAndDebugTests
 			World.Make<DebugClear>("Wipe").SendMessage("OnClick");
 			Assert.False(IAB_Manager.boughtOneThing());
 			Assert.Equal(0, gm.getIntData("totalplays"));
-			Assert.Equal("", Play.Screens());
+			Assert.Equal("", Program.Screens());
 			Assert.Contains("The game will close momentarily.", Scene.Log);
 			EngineHost.Wait(5.1f);
 			Assert.True(EngineHost.QuitCalled);
@@ -175,7 +175,7 @@ public class MenuAndDebugTests
 		Press(1165, 200);	// CARSTUFF
 		EngineHost.Wait(0.1f);
 		Assert.Equal("scene_Main", Application.loadedLevelName);
-		Assert.Equal("Debug_Prefab(Clone)", Play.Screens());
+		Assert.Equal("Debug_Prefab(Clone)", Program.Screens());
 		Press(1220, 80);	// Close
 		Assert.DoesNotContain(Title, EngineHost.GuiTexts);
 		DebugLogger.Instance.allowReopen = false;

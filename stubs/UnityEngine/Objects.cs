@@ -29,9 +29,9 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		// Every caller copies a GameObject.
-		public static T Instantiate<T>(T original) where T : Object
+		public static Object Instantiate(Object original)
 		{
-			return (T)(Object)Engine.Clone((GameObject)(Object)original);
+			return Engine.Clone((GameObject)original);
 		}
 
 		// Takes effect at the end of the frame.
