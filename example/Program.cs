@@ -86,5 +86,7 @@ public static class Program
 				Console.WriteLine("? wait S | key NAME | tap X Y | send OBJECT METHOD [ARG] (active objects only)");
 			Show(line);
 		}
+		// Unity writes PlayerPrefs when the player quits.
+		PlayerPrefs.Save();
 	}
 }
