@@ -13,8 +13,9 @@ public class CollectyCoin : MonoBehaviour {
 
     public static void addCoin()
     {
-        // Adds one to the current total and stores it as the highest count.
-        int tempVal = getNumCollectedCoins();
+        // Adds one to the stored total and stores it as the highest count. The coin's flag is
+        // already saved, so a recount would include it twice.
+        int tempVal = getHighestNosCache();
         tempVal++;
         PlayerPrefs.SetInt("highest_nos_cache", tempVal);
         PlayerPrefs.Save();
@@ -29,7 +30,7 @@ public class CollectyCoin : MonoBehaviour {
         {
             cachedVal = 0;
             // Counts saved flags only for coins in the loaded scene; the stored highest count is
-            // used when none of them has been collected.
+            // used when it is higher, as it also holds coins collected in other scenes.
             CollectyCoin[] currCoins = (CollectyCoin[])Object.FindObjectsOfType(typeof(CollectyCoin));
             foreach (CollectyCoin currCoin in currCoins)
             {
@@ -38,15 +39,15 @@ public class CollectyCoin : MonoBehaviour {
                     cachedVal++;
                 }
             }
-            // Only a nonzero scene count overwrites the stored highest count.
-            if (cachedVal > 0)
+            // Only a higher scene count overwrites the stored highest count.
+            if (cachedVal > getHighestNosCache())
             {
                 setHighestNosCache(cachedVal);
             }
             cacheDirty = false;
         }
 
-        if (cachedVal == 0)
+        if (cachedVal < getHighestNosCache())
         {
             return getHighestNosCache();
         }

@@ -129,11 +129,15 @@ public class Combo_Handler : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Every counted stunt adds a flat 100 to the combo score and restarts the idle timer.
+	/// Every counted stunt adds a flat 100 to the combo score and restarts the idle timer. The
+	/// first stunt of a new combo clears the previous combo's score.
 	/// </summary>
 	private void insertStunt()
 	{
 		timeSinceLastStunt = 0.0f;
+
+		if(!comboRunning)
+			runningStuntScore = 0.0f;
 
 		stuntRunning = true;
 		comboRunning = true;
@@ -243,6 +247,7 @@ public class Combo_Handler : MonoBehaviour {
 		
 		numBoosts = 0;
 		numHits = 0;
+		numItems = 0;
 
 		targScore = 0;
 		followScore = 0;

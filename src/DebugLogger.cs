@@ -399,10 +399,13 @@ public class DebugLogger : MonoBehaviour {
 	{
 		// ReadPixels needs the finished frame, so it must wait for the end of the frame.
 		yield return new WaitForEndOfFrame();
+		if (lastScreenieTexture != null)
+			Destroy(lastScreenieTexture);
 		lastScreenieTexture = new Texture2D( Screen.width, Screen.height, TextureFormat.RGB24, false );
 		lastScreenieTexture.ReadPixels( new Rect(0, 0, Screen.width, Screen.height), 0, 0);
 		lastScreenieTexture.Apply();
 		byte[] bytesies = lastScreenieTexture.EncodeToPNG();
+		Directory.CreateDirectory("/mnt/sdcard/DCIM/Images");
 		File.WriteAllBytes ("/mnt/sdcard/DCIM/Images/DebugLogger_"+Random.value.ToString("F4")+".png", bytesies);
 		Debug.Log("Screenie Attempted...");
 	}

@@ -32,10 +32,10 @@ using System.Collections.Generic;
 		private List<GameObject> outputMeshes = new List<GameObject>();
 		
 		/// <summary>
-		/// One child object per format, so importers with different formats can coexist and
-		/// clearLastData can find its own leftover object by name.
+		/// One child object per importer and format, so importers can coexist and clearLastData
+		/// can find its own leftover object by name.
 		/// </summary>
-		private string CHILD_NAME { get { return "importer_child_data_" + myFormat.ToString(); }}
+		private string CHILD_NAME { get { return "importer_child_data_" + name + "_" + myFormat.ToString(); }}
 		
 		
 		[ContextMenu("ProcessData(ALL)")]
@@ -128,8 +128,7 @@ using System.Collections.Generic;
 				Debug.Log("num strings " + split.Length);
 			if (verboseDebug)
 				Debug.Log("first string " + split[0]);
-			// Reading split[1] assumes the file has at least two lines when verbose output is on.
-			if (verboseDebug)
+			if (verboseDebug && split.Length > 1)
 				Debug.Log("second string " + split[1]);
 			
 			processLines(split, assetName);
@@ -322,9 +321,9 @@ using System.Collections.Generic;
 							bool success4 = float.TryParse(values[4],out hitNormalX);
 							bool success5 = float.TryParse(values[5],out hitNormalY);
 							bool success6 = float.TryParse(values[6],out hitNormalZ);
-							bool success7 = float.TryParse(values[7],out hitNormalX);
-							bool success8 = float.TryParse(values[8],out hitNormalY);
-							bool success9 = float.TryParse(values[9],out hitNormalZ);
+							bool success7 = float.TryParse(values[7],out upX);
+							bool success8 = float.TryParse(values[8],out upY);
+							bool success9 = float.TryParse(values[9],out upZ);
 							// Restores are drawn 1 unit long, as CrashLogger draws them.
 							magnitude = 1f;
 							

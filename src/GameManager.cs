@@ -154,14 +154,16 @@ public class GameManager : MonoBehaviour
 	public static GameManager self;
 	
 	/// <summary>
-	/// The first instance becomes the singleton and any later copy is destroyed at once, so only
-	/// one manager runs. A destroyed Instance counts as absent in Unity's check.
+	/// The first instance becomes the singleton and is kept across scene loads, so loadScene's
+	/// coroutine goes on; any later copy is destroyed at once, so only one manager runs. A
+	/// destroyed Instance counts as absent in Unity's check.
 	/// </summary>
 	void Awake ()
 	{	
 		if (!Instance)
 		{
 			Instance = this;
+			DontDestroyOnLoad(gameObject);
 		}
 		else
 		{
@@ -426,6 +428,8 @@ public class GameManager : MonoBehaviour
 		if (prefab == Instance.RootUI)
 		{
 			UIContain = gameObj;	
+			// Kept across scene loads with the manager, as every later screen parents to it.
+			DontDestroyOnLoad(gameObj);
 		}
 		else
 		{

@@ -152,6 +152,9 @@ public class FaultTests
 		CollectyCoin.cacheDirty = true;
 		Assert.Equal(1, CollectyCoin.getNumCollectedCoins());
 		World.Nos();
+		World.Touch(World.Can("c3"));	// another scene's can: the total goes on
+		Assert.Equal(2, CollectyCoin.getNumCollectedCoins());
+		World.Nos();
 		can = World.Can("c2");
 		Assert.Equal("NosCan5", can.subObject.name);
 		Assert.False(can.collider.enabled);
@@ -184,6 +187,10 @@ public class FaultTests
 		c.addLeftRoll();
 		EngineHost.RunFrame();
 		Assert.Equal("Left Roll x 1 h [0000FF]Spin[-]", c.bonusText.text);
+		Assert.Equal("100.00 + 0.50", c.bonusNumber.text);
+		EngineHost.Wait(2.4f);
+		c.addBackFlip();	// a combo begun by a stunt kind starts clean too
+		EngineHost.RunFrame();
 		Assert.Equal("100.00 + 0.50", c.bonusNumber.text);
 	}
 
@@ -237,10 +244,11 @@ public class FaultTests
 		flipped.forceVectors = true;
 		flipped.vectorMesh = vectors.vectorMesh;
 		flipped.process();
-		Assert.Equal(1f, World.Output(flipped).GetChild(0).localScale.z);
+		Transform restore = World.Output(flipped).GetChild(0);
+		Assert.Equal(1f, restore.localScale.z);
+		Assert.Equal(Vector3.forward, restore.forward);	// the forward column, not the up one
 		flipped.clearAll();
-		Assert.Null(GameObject.Find("importer_child_data_PlayerRestoredFlipped"));
-		Assert.Null(GameObject.Find("importer_child_data_PlayerCrashed"));
+		Assert.Empty(Object.FindObjectsOfType<MeshFilter>());
 	}
 
 	// TakeScreenshot: an existing screenshot1.png is not overwritten.

@@ -161,7 +161,7 @@ static class World
 	// The importer's output object for its file.
 	public static Transform Output(EventImporter imp)
 	{
-		return GameObject.Find("importer_child_data_" + imp.myFormat).transform.GetChild(0);
+		return GameObject.Find("importer_child_data_" + imp.name + "_" + imp.myFormat).transform.GetChild(0);
 	}
 
 	public static void DeleteShots()

@@ -47,8 +47,10 @@ namespace UnityEngine
 				return;
 			if (obj is GameObject)
 				Engine.DestroyObject((GameObject)obj);
-			else
+			else if (obj is Component)
 				Engine.DestroyComponent((Component)obj);
+			else
+				obj.destroyed = true;	// an asset, such as a texture
 		}
 
 		// Scene loads make and destroy no object here, so every object already lives on.
