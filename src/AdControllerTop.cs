@@ -46,11 +46,7 @@ public class AdControllerTop : MonoBehaviour
 
 		public static bool interstitialReady()
 		{
-			bool valet = false;
-				
-			valet = interstitial.IsLoaded();
-				
-			return valet;
+			return interstitial.IsLoaded();
 		}
 
 		public static void loadInterstitial()

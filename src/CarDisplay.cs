@@ -51,9 +51,8 @@ public class CarDisplay : MonoBehaviour {
 		currentCarID = GameManager.cachedVehicleID;
         if (autoLoadCarID != -1)
         {
-            int tempID = autoLoadCarID;
+            currentCarID = autoLoadCarID;
             autoLoadCarID = -1;
-            currentCarID = tempID;
         }
 	}
 

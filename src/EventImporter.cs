@@ -116,9 +116,8 @@ using System.Collections.Generic;
 			currentEmitterObject = (ParticleEmitter)currentMeshObject.AddComponent("MeshParticleEmitter");
 			
 			
-			string size = inAsset.text;
 			// Splits on '\n' only, so a file with CRLF endings leaves '\r' on each line.
-			string[] split = size.Split("\n"[0]);
+			string[] split = inAsset.text.Split("\n"[0]);
 			
 			
 			string assetName = inAsset.name;

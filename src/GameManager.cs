@@ -221,8 +221,6 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	void Update ()
 	{
-		bool backScreenWindow = Backscreen_Manager.Instance != null ? Backscreen_Manager.Instance.windowState : false;
-		
 		// After any purchase, periodic interstitials stay off for the rest of the session. Nothing
 		// here turns them back on.
 		if (IAB_Manager.boughtOneThing())

@@ -223,7 +223,7 @@ public class MenuControl : MonoBehaviour {
     		break;
 		case "restart":
 			GameObject.Find("AdmobAdAgent").GetComponent<IAS_Manager>().ResetMainBanners();
-            tik.Instance.loadLevel(tik.Instance.curLevel.ToString());
+            tik.Instance.loadLevel(tik.Instance.curLevel);
     		break;
 		case "next":
 			GameObject.Find("AdmobAdAgent").GetComponent<IAS_Manager>().ResetMainBanners();
@@ -239,7 +239,7 @@ public class MenuControl : MonoBehaviour {
 			tik.Instance.loadLevel((int.Parse(tik.Instance.curLevel)+1).ToString());
     		break;
 		case "lvl_restart":
-			tik.Instance.loadLevel(tik.Instance.curLevel.ToString());
+			tik.Instance.loadLevel(tik.Instance.curLevel);
     		break;
 		// Does the same as pressing Escape in preCloseWindow.
 		case "close_preclose":
