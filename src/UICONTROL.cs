@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Button handler: ScreenName selects what click() does, so each button uses its own instance. A
@@ -11,7 +10,6 @@ public class UICONTROL : MonoBehaviour
 	public GameObject game;
 	public GameObject menu;
 	public string ScreenName;
-	private static Dictionary<string,int> dt;
 	
 	
 	private string moreGamesURL = "https://play.google.com/store/apps/developer?id=Example+Studio";
