@@ -57,9 +57,9 @@ public class CFlipper : CObject
 					float playVehDist = (transform.position - Motorcycle_Controller.playerCar.transform.position).magnitude;
 					Motorcycle_Controller.playerCar.transform.position = transform.position + transform.forward * playVehDist;
 				}
-				// The angle is in degrees; 0.017453292 converts to radians, though both branches
+				// The angle is in degrees, converted to radians, though both branches
 				// below overwrite this vector.
-				vector_from_angle = new Vector3(Mathf.Cos(launchAngle * 0.017453292f), Mathf.Sin(launchAngle * 0.017453292f), 0);
+				vector_from_angle = new Vector3(Mathf.Cos(launchAngle * Mathf.Deg2Rad), Mathf.Sin(launchAngle * Mathf.Deg2Rad), 0);
 				if(targetObject != null) {
 					vector_from_angle = (targetObject.transform.position - Motorcycle_Controller.self.body.transform.position).normalized;
 				}
