@@ -64,7 +64,7 @@ public class DebugLogger : MonoBehaviour {
 	
 	void reRegister()
 	{
-		Application.RegisterLogCallback( HandleHandleLogCallbackhandler );
+		Application.RegisterLogCallback( HandleLog );
 	}
 	
 	void OnDisable()
@@ -82,7 +82,7 @@ public class DebugLogger : MonoBehaviour {
 	/// has repeated mRepeatedMessageCutoff times in a row it is dropped and lastMessage stays the
 	/// same. With 5, one copy plus four repeats are kept, and the sixth identical call is ignored.
 	/// </summary>
-	void HandleHandleLogCallbackhandler ( string inCondition, string inStackTrace, LogType inType ){
+	void HandleLog ( string inCondition, string inStackTrace, LogType inType ){
 		if( lastMessage == inCondition ){
 			repeatedMessageCounter++;	
 		} else {
