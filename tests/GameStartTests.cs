@@ -6,7 +6,7 @@ using Xunit;
 
 public class GameStartTests
 {
-	// Job 1: GameManager.Start in the menu scene.
+	// GameManager.Start in the menu scene.
 	[Fact]
 	public void StartCountsThePlayAndShowsTheMainMenu()
 	{

@@ -3,10 +3,10 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// One test per gameplay job (shared/JOBS.md), each started as the engine would.
+// One test per gameplay job, each started as the engine would.
 public class JobTests
 {
-	// Job 10: a hit hides it, puffs, plays; back 8 s later.
+	// A hit hides it, puffs, plays; back 8 s later.
 	[Fact]
 	public void BillboardKnockedDown()
 	{
@@ -25,7 +25,7 @@ public class JobTests
 		Assert.True(b.renderer.enabled);
 	}
 
-	// Job 11: the body entering launches the car along the forward line.
+	// The body entering launches the car along the forward line.
 	[Fact]
 	public void FlipperLaunchesTheCar()
 	{
@@ -38,7 +38,7 @@ public class JobTests
 		Assert.Equal(Vector3.zero, car.body.angularVelocity);
 	}
 
-	// Job 12: the car moved and turned to the exit, at its speed, with its boost.
+	// The car moved and turned to the exit, at its speed, with its boost.
 	[Fact]
 	public void PortalTeleportsTheCar()
 	{
@@ -55,7 +55,7 @@ public class JobTests
 		Assert.Equal(2f, car.boostTime);
 	}
 
-	// Job 13: a launched flipper ticked once a frame (a quarter of the gap a tick); player x/z tracked.
+	// A launched flipper ticked once a frame (a quarter of the gap a tick); player x/z tracked.
 	[Fact]
 	public void ObjectManagerTicks()
 	{
@@ -71,7 +71,7 @@ public class JobTests
 		Assert.Equal(4f, CObjectManager.lastPlayerZ);
 	}
 
-	// Job 14: in game, the FOV widens while boosting; a far renderer is culled.
+	// In game, the FOV widens while boosting; a far renderer is culled.
 	[Fact]
 	public void CameraWidensAndCulls()
 	{
@@ -84,7 +84,7 @@ public class JobTests
 		Assert.False(far.renderer.enabled);
 	}
 
-	// Job 15: half the gap to behind-and-above per step; turns to the target.
+	// Half the gap to behind-and-above per step; turns to the target.
 	[Fact]
 	public void ChaseCameraFollowsTheTarget()
 	{
@@ -98,7 +98,7 @@ public class JobTests
 		Assert.Equal(new Vector3(5, -2.5f, 0).normalized, cam.transform.forward);
 	}
 
-	// Job 16: "next" shows and centres car 1; locked: buy, no play.
+	// "next" shows and centres car 1; locked: buy, no play.
 	[Fact]
 	public void GarageShowsTheNextCar()
 	{
@@ -113,7 +113,7 @@ public class JobTests
 		Assert.False(d.btn_play.activeSelf);
 	}
 
-	// Job 17: overlay while locked, gone at the 50-step recheck.
+	// Overlay while locked, gone at the 50-step recheck.
 	[Fact]
 	public void LockOverlayFollowsTheUnlock()
 	{
@@ -131,7 +131,7 @@ public class JobTests
 		Assert.False(overlay.activeSelf);
 	}
 
-	// Job 18: distance measured; the car turns to face the object.
+	// Distance measured; the car turns to face the object.
 	[Fact]
 	public void CarTurnsToFaceTheObject()
 	{
@@ -143,7 +143,7 @@ public class JobTests
 		Assert.Equal(Vector3.right, car.forward);
 	}
 
-	// Job 19: collected, saved, puffs, can swapped, texts flashed.
+	// Collected, saved, puffs, can swapped, texts flashed.
 	[Fact]
 	public void CanIsCollected()
 	{
@@ -166,7 +166,7 @@ public class JobTests
 		Assert.Equal(new[] { "[0000FF]NO2[-][FFFFFF] Collected![-]", "[FFFFFF]Total: [-][0000FF]1[-]", "" }, shown.GetRange(shown.Count - 3, 3));
 	}
 
-	// Job 20: combo text and score; health reaches the GameManager.
+	// Combo text and score; health reaches the GameManager.
 	[Fact]
 	public void StuntsMakeACombo()
 	{
@@ -185,7 +185,7 @@ public class JobTests
 		Assert.Contains("Loaded level scene_LevelEnd", Scene.Log);
 	}
 
-	// Job 21: crash and restore sent to analytics, formatted.
+	// Crash and restore sent to analytics, formatted.
 	[Fact]
 	public void CrashAndRestoreAreLogged()
 	{
@@ -197,7 +197,7 @@ public class JobTests
 		Assert.Contains("Analytics event: CarRestoredNormal2 | ||[[1.00||2.00||3.00||0.00||0.00||1.00||0.00||1.00||0.00||]] |  | 0", log.ToString());
 	}
 
-	// Job 25: gone once it starts.
+	// Gone once it starts.
 	[Fact]
 	public void EditorOnlyObjectIsRemoved()
 	{
@@ -207,7 +207,7 @@ public class JobTests
 		Assert.True(go == null);
 	}
 
-	// Job 26: a crash export as particles on the crash quarter.
+	// A crash export as particles on the crash quarter.
 	[Fact]
 	public void CrashExportBecomesParticles()
 	{
@@ -222,7 +222,7 @@ public class JobTests
 		Assert.False(mesh.GetComponent<MeshRenderer>().enabled);
 	}
 
-	// Job 27: cones fly, fall, shrink, back to the pool, reused.
+	// Cones fly, fall, shrink, back to the pool, reused.
 	[Fact]
 	public void PuffConesFlyAndPool()
 	{
@@ -244,7 +244,7 @@ public class JobTests
 		Assert.Equal(cones, Object.FindObjectsOfType<FlyingCone>());
 	}
 
-	// Job 29: yaw and pitch follow the axes; pitch stops at 60.
+	// Yaw and pitch follow the axes; pitch stops at 60.
 	[Fact]
 	public void MouseLookFollowsTheAxes()
 	{
@@ -260,7 +260,7 @@ public class JobTests
 		Assert.Equal(210, t.localEulerAngles.y, 2);
 	}
 
-	// Job 30: each F9 writes the next screenshotN.png.
+	// Each F9 writes the next screenshotN.png.
 	[Fact]
 	public void F9WritesNumberedScreenshots()
 	{
@@ -277,7 +277,7 @@ public class JobTests
 		World.DeleteShots();
 	}
 
-	// Job 32: a hover adds 100; the label eases toward it.
+	// A hover adds 100; the label eases toward it.
 	[Fact]
 	public void CountUpLabelEases()
 	{

@@ -42,7 +42,7 @@ public class ManagerTests
 {
 	static string Disk { get { return File.ReadAllText("PlayerPrefs.txt"); } }
 
-	// Job 2: saved data.
+	// Saved data.
 	[Fact]
 	public void SavedDataReachesDiskOnlyOnSave()
 	{
@@ -60,7 +60,7 @@ public class ManagerTests
 		Assert.Contains("i\tcached_vehicle_id\t1", Disk);
 	}
 
-	// Job 3: loadScene sent to the Manager: loading, then the cached car and the controls.
+	// loadScene sent to the Manager: loading, then the cached car and the controls.
 	[Fact]
 	public void LoadingTheCitySpawnsTheCachedCar()
 	{
@@ -108,7 +108,7 @@ public class ManagerTests
 		Assert.Equal("", Program.Screens());
 	}
 
-	// Job 4: the periodic interstitial after 40 s in game, then 120.
+	// The periodic interstitial after 40 s in game, then 120.
 	[Fact]
 	public void InterstitialShowsAfterFortySecondsInGame()
 	{
@@ -177,7 +177,7 @@ public class ManagerTests
 		Assert.Equal(left, GameManager.lastInterstitialDisplayTime);
 	}
 
-	// Job 5: the choice is kept in memory, then the controls with the banner; the colour back at the next start; a car spawned by id.
+	// The choice is kept in memory, then the controls with the banner; the colour back at the next start; a car spawned by id.
 	[Fact]
 	public void VehicleChoiceLeadsToControls()
 	{
@@ -224,7 +224,7 @@ public class ManagerTests
 		}
 	}
 
-	// Job 6: score adds up; no health left opens the level end.
+	// Score adds up; no health left opens the level end.
 	[Fact]
 	public void NoHealthLeftEndsTheLevel()
 	{
@@ -265,7 +265,7 @@ public class ManagerTests
 		Assert.Equal("LevelEnd_Prefab(Clone)", Program.Screens());
 	}
 
-	// Job 7: 320 dpi, 1280 wide is class 1.
+	// 320 dpi, 1280 wide is class 1.
 	[Fact]
 	public void ScreenSizeClassScalesWithDensity()
 	{
@@ -281,7 +281,7 @@ public class ManagerTests
 		}
 	}
 
-	// Job 8: the ad agent gets both ids; AdvertPlease shows the banner when it starts.
+	// The ad agent gets both ids; AdvertPlease shows the banner when it starts.
 	[Fact]
 	public void AdObjectsInitAndShowTheBanner()
 	{
@@ -293,7 +293,7 @@ public class ManagerTests
 		Assert.Contains("Banner shown", Play.Since(mark));
 	}
 
-	// Job 9: Escape opens the back screen and closes it again.
+	// Escape opens the back screen and closes it again.
 	[Fact]
 	public void EscapeTogglesTheBackScreen()
 	{

@@ -20,7 +20,7 @@ public class MenuAndDebugTests
 	// Log rows drawn (each twice: shadow, then colour) that end so.
 	static int Rows(string end) { return EngineHost.GuiTexts.Count(t => (t.StartsWith("** ") || t.StartsWith("xx ")) && t.EndsWith(end)); }
 
-	// Job 22: the debug screen's buttons, each logged.
+	// The debug screen's buttons, each logged.
 	[Fact]
 	public void DebugButtonsUnlockChangeDistanceAndClear()
 	{
@@ -62,7 +62,7 @@ public class MenuAndDebugTests
 		Assert.Equal(1, Play.Count("Settings cleared", mark));
 	}
 
-	// Job 23: the wipe consumes purchases, deletes data, removes screens and quits.
+	// The wipe consumes purchases, deletes data, removes screens and quits.
 	[Fact]
 	public void DebugWipeClearsAndQuits()
 	{
@@ -103,7 +103,7 @@ public class MenuAndDebugTests
 		Assert.True(EngineHost.QuitCalled);
 	}
 
-	// Job 24: the hidden log overlay reopens on the tap code and lists messages.
+	// The hidden log overlay reopens on the tap code and lists messages.
 	[Fact]
 	public void TapCodeReopensTheLogOverlay()
 	{
@@ -193,7 +193,7 @@ public class MenuAndDebugTests
 		return b;
 	}
 
-	// Job 28: a level button loads its level through tik, with ads.
+	// A level button loads its level through tik, with ads.
 	[Fact]
 	public void LevelButtonLoadsItsLevel()
 	{
@@ -246,7 +246,7 @@ public class MenuAndDebugTests
 		return u;
 	}
 
-	// Job 31: play shows the advert and loads scene 1.
+	// Play shows the advert and loads scene 1.
 	[Fact]
 	public void PlayButtonLoadsTheGame()
 	{
@@ -291,7 +291,7 @@ public class MenuAndDebugTests
 		return ui;
 	}
 
-	// Job 33: the ui is hidden while the window is up; Escape brings it back.
+	// The ui is hidden while the window is up; Escape brings it back.
 	[Fact]
 	public void QuitConfirmHidesTheUiUntilEscape()
 	{
